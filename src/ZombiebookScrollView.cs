@@ -154,7 +154,8 @@ public class ZombiebookScrollView : MonoBehaviour {
 		var zombieimg = zombieimgobj.GetComponent<Image>();
 
 
-		var zombieButton = GameObject.Find("Content/BookPart" + changedno + "/ZombieButton");
+		// Through the part, since GameObject.Find skips the hidden button of a locked entry.
+		var zombieButton = frameimgpartobj.transform.parent.Find("ZombieButton").gameObject;
 
 		// Four frame sprites are cycled by row index; for example, row 5 uses frame 1.
 		frameimgpart.sprite = frameImage[changedno % 4];

@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Each test starts from an empty scene, its own saved data, and the scripts' static state as at
+/// the program's start; what the stand-ins print is kept in output.
+/// </summary>
+public abstract class SceneTest
+{
+	protected Scene scene;
+	protected readonly StringWriter output = new StringWriter();
+
+	protected SceneTest()
+	{
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+		EngineLoop.Clear();
+		ZombiebookScrollView.zombiebookDataList.Clear();
+		ZombiebookScrollView.selectedZombieNo = 0;
+		ZombiegameMainContents.zombiegameDataList.Clear();
+		ZombiegameMainContents.nowgamestatus = ZombiegameMainContents.STATUS.NONE;
+		ZombieCommon.SoundOffFlg = false;
+		Console.SetOut(output);
+	}
+
+	/// <summary>Owns one of each of those characters, then lays out the scene.</summary>
+	protected void Start(params int[] owned)
+	{
+		foreach (var characterNo in owned) PlayerPrefs.SetInt("GetzombieCount" + characterNo, 1);
+		scene = new Scene();
+	}
+}
