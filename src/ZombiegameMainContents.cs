@@ -235,8 +235,7 @@ public class ZombiegameMainContents : MonoBehaviour {
 		int coincount = 0;
 		zombieCellDataList = new List<ZombiegameData>();
 		int levelNoRangeMax = 0;
-		// Count - 1 leaves the last data row out of the count.
-		for(int i = 0; i < zombiegameDataList.Count -1; i++)
+		for(int i = 0; i < zombiegameDataList.Count; i++)
 		{
 			if(nowLevel == zombiegameDataList[i].levelClass){
 				// levelNoRangeMax is the number of rows at the current level; Random.Range(1, max)
@@ -385,8 +384,7 @@ public class ZombiegameMainContents : MonoBehaviour {
 
 	private void RandomPutBackgroundImage()
 	{
-		// The int Range upper bound is exclusive, so the last background set is never chosen.
-		int tmpgamebgnamenum = Random.Range(0, gamebackgroundname.Length - 1);
+		int tmpgamebgnamenum = Random.Range(0, gamebackgroundname.Length);
 		for(int i = 0; i < 5; i++)
 		{
 			var tmpcreateobj = GameObject.Find("ZombiegameBackground" + i);
