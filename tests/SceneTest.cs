@@ -6,7 +6,7 @@ using UnityEngine;
 /// Each test starts from an empty scene, its own saved data, and the scripts' static state as at
 /// the program's start; what the stand-ins print is kept in output.
 /// </summary>
-public abstract class SceneTest
+public abstract class SceneTest : IDisposable
 {
 	protected Scene scene;
 	protected readonly StringWriter output = new StringWriter();
@@ -21,6 +21,11 @@ public abstract class SceneTest
 		ZombiegameMainContents.nowgamestatus = ZombiegameMainContents.STATUS.NONE;
 		ZombieCommon.SoundOffFlg = false;
 		Console.SetOut(output);
+	}
+
+	public void Dispose()
+	{
+		if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
 	}
 
 	/// <summary>Owns one of each of those characters, then lays out the scene.</summary>
