@@ -49,7 +49,7 @@ public class ZombieCommon : MonoBehaviour {
 	public static void PutTodayCoin(int coin)
 	{
 		PlayerPrefs.SetInt("TodayCoin", CoinCountCheck() + coin);
-		PlayerPrefs.SetString("TodayCoinDate", System.DateTime.Now.ToString("yyyyMMdd"));
+		PlayerPrefs.SetString("TodayCoinDate", Today());
 	}
 
 	/// <summary>
@@ -57,9 +57,14 @@ public class ZombieCommon : MonoBehaviour {
 	/// </summary>
 	public static int CoinCountCheck()
 	{
-		if(PlayerPrefs.GetString("TodayCoinDate", "") != System.DateTime.Now.ToString("yyyyMMdd")){
+		if(PlayerPrefs.GetString("TodayCoinDate", "") != Today()){
 			return 0;
 		}
 		return PlayerPrefs.GetInt("TodayCoin", 0);
+	}
+
+	private static string Today()
+	{
+		return System.DateTime.Now.ToString("yyyyMMdd");
 	}
 }
