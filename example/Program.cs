@@ -3,6 +3,7 @@
 // "tap PATH", "drag X1 X2", "wait SECONDS"; after each, what the screen shows is printed.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -192,9 +193,9 @@ public class Scene
 			if (word.Length == 2 && word[0] == "tap") {
 				if (!scene.Tap(word[1])) Console.WriteLine("nothing to tap at " + word[1]);
 			} else if (word.Length == 3 && word[0] == "drag") {
-				if (!scene.Drag(float.Parse(word[1]), float.Parse(word[2]))) Console.WriteLine("nothing to drag");
+				if (!scene.Drag(float.Parse(word[1], CultureInfo.InvariantCulture), float.Parse(word[2], CultureInfo.InvariantCulture))) Console.WriteLine("nothing to drag");
 			} else if (word.Length == 2 && word[0] == "wait") {
-				scene.Wait(float.Parse(word[1]));
+				scene.Wait(float.Parse(word[1], CultureInfo.InvariantCulture));
 			} else {
 				Console.WriteLine("commands: tap PATH, drag X1 X2, wait SECONDS");
 				continue;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Builds the collection grid from a text asset and keeps the shared list and selection used by the
@@ -26,7 +27,7 @@ public class ZombiebookScrollView : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The list is static and is only ever appended to, so it lasts across scene reloads.
+	/// The list is static, so it lasts across scene reloads; each load refills it.
 	/// </summary>
 	public static List<ZombiebookData> zombiebookDataList = new List<ZombiebookData>();
 
@@ -69,7 +70,8 @@ public class ZombiebookScrollView : MonoBehaviour {
 	public void LoadZombiebookData(TextAsset fdatatxt){
 		// Each line holds 12 whitespace-separated fields; a token starting with # ends the line,
 		// and rows with fewer than 12 fields are dropped. A CR left by CRLF line endings is
-		// treated as whitespace by Split().
+		// treated as whitespace by Split(). Decimals are written with a dot, whatever the locale.
+		zombiebookDataList.Clear();
 		string txt = fdatatxt.text;
 		//改行で区切って配列に格納
 		var lineArray = txt.Split('\n');
@@ -108,7 +110,7 @@ public class ZombiebookScrollView : MonoBehaviour {
 					wodRead.silhouetteImgName = dataLine;
 					break;
 				case 5:
-					wodRead.imgsizeratio = float.Parse(dataLine);
+					wodRead.imgsizeratio = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 6:
 					wodRead.specialcolor = dataLine;

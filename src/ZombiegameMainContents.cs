@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Runs one round: READYGO leads to PLAYING, then TIMEUP, TIMEUPAFTER, GAMEOVER and GAMEOVERAFTER.
@@ -163,6 +164,8 @@ public class ZombiegameMainContents : MonoBehaviour {
 
 	void LoadZombiegameData(TextAsset fdatatxt)
 	{
+		// The list is static, so a second scene load refills it; decimals are written with a dot.
+		zombiegameDataList.Clear();
 		string txt = fdatatxt.text;
 		//改行で区切って配列に格納
 		var lineArray = txt.Split('\n');
@@ -195,28 +198,28 @@ public class ZombiegameMainContents : MonoBehaviour {
 					wodRead.levelClassNo = int.Parse(dataLine);
 					break;
 				case 3:
-					wodRead.yUpPoint = float.Parse(dataLine);
+					wodRead.yUpPoint = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 4:
-					wodRead.delayUp = float.Parse(dataLine);
+					wodRead.delayUp = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 5:
-					wodRead.timeUp = float.Parse(dataLine);
+					wodRead.timeUp = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 6:
 					wodRead.easeTypeUp = dataLine;
 					break;
 				case 7:
-					wodRead.waitTime = float.Parse(dataLine);
+					wodRead.waitTime = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 8:					
-					wodRead.yDownPoint = float.Parse(dataLine);
+					wodRead.yDownPoint = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 9:					
-					wodRead.delayDown = float.Parse(dataLine);
+					wodRead.delayDown = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 10:					
-					wodRead.timeDown = float.Parse(dataLine);
+					wodRead.timeDown = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 11:					
 					wodRead.easeTypeDown = dataLine;
@@ -238,8 +241,8 @@ public class ZombiegameMainContents : MonoBehaviour {
 		for(int i = 0; i < zombiegameDataList.Count; i++)
 		{
 			if(nowLevel == zombiegameDataList[i].levelClass){
-				// levelNoRangeMax is the number of rows at the current level; Random.Range(1, max)
-				// on ints excludes max, so levelClassNo values from 1 to max-1 are drawn.
+				// levelNoRangeMax is the number of rows at the current level; Random.Range(1, max + 1)
+				// on ints excludes max + 1, so levelClassNo values from 1 to max are drawn.
 				levelNoRangeMax++;
 			}
 		}
@@ -268,7 +271,7 @@ public class ZombiegameMainContents : MonoBehaviour {
 		int randomblackcat = Random.Range(0, 8);
 		for(int i = 0; i < 8; i++)
 		{
-			int lvldatapoint = Random.Range(1, levelNoRangeMax);
+			int lvldatapoint = Random.Range(1, levelNoRangeMax + 1);
 			for(int j = 0; j < zombiegameDataList.Count; j++)
 			{
 				if(nowLevel == zombiegameDataList[j].levelClass && lvldatapoint == zombiegameDataList[j].levelClassNo)
@@ -281,7 +284,7 @@ public class ZombiegameMainContents : MonoBehaviour {
 						// This loop only ends if the level has some nonzero-yUpPoint row among the
 						// drawn numbers.
 						while(onLoop){
-							lvldatapoint = Random.Range(1, levelNoRangeMax);
+							lvldatapoint = Random.Range(1, levelNoRangeMax + 1);
 							for(int k = 0; k < zombiegameDataList.Count; k++){
 								if(nowLevel == zombiegameDataList[k].levelClass && lvldatapoint == zombiegameDataList[k].levelClassNo && 0 != zombiegameDataList[k].yUpPoint){
 									zombieCellDataList.Add(zombiegameDataList[k]);

@@ -24,6 +24,12 @@ public class BookTests : SceneTest
 		scene.Wait(Scene.FrameTime);
 		Assert.Contains(Part + "1/TextBackImage/NameText: ゾンビりす\n" + Part + "1/ZombieImage: squirrel_normal\n" + Part + "1/ZombieButton: -\n", scene.Screen());
 		Assert.Equal(string.Empty, ZombiebookScrollView.changedbookNo);
+
+		// The scene is loaded a second time.
+		EngineLoop.Clear();
+		scene = new Scene();
+		Assert.True(scene.Tap("TopMenu/ZombiebookButton"));
+		Assert.Equal(16, ZombiebookScrollView.zombiebookDataList.Count);
 	}
 
 	[Fact]

@@ -149,6 +149,10 @@ public class GameTests : SceneTest
 	{
 		Start(2);
 		scene.Tap("TopMenu/GameButton");
+		// The scene is loaded a second time.
+		EngineLoop.Clear();
+		scene = new Scene();
+		scene.Tap("TopMenu/GameButton");
 		scene.Wait(2);
 		// The round's clock stops; only the waves called below run.
 		Time.timeScale = 0;
@@ -160,6 +164,7 @@ public class GameTests : SceneTest
 				makeZombie.Invoke(Contents, null);
 				scene.Wait(Scene.FrameTime);
 				Assert.True(ZombiegameMainContents.zombieCellDataList.Count(row => row.yUpPoint == 0) <= 3);
+				Assert.Equal(8, ZombiegameMainContents.zombieCellDataList.Count(row => row.waitTime == 1.0f));
 				cells.AddRange(Enumerable.Range(0, 8).Select(Cell));
 			}
 			return cells;

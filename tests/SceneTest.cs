@@ -1,10 +1,12 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
 /// <summary>
 /// Each test starts from an empty scene, its own saved data, and the scripts' static state as at
-/// the program's start; what the stand-ins print is kept in output.
+/// the program's start, on a device whose locale writes decimals with a comma; what the stand-ins
+/// print is kept in output.
 /// </summary>
 public abstract class SceneTest : IDisposable
 {
@@ -14,6 +16,7 @@ public abstract class SceneTest : IDisposable
 	protected SceneTest()
 	{
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		EngineLoop.Clear();
 		ZombiebookScrollView.zombiebookDataList.Clear();
 		ZombiebookScrollView.selectedZombieNo = 0;
