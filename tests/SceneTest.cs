@@ -18,9 +18,7 @@ public abstract class SceneTest : IDisposable
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
 		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		EngineLoop.Clear();
-		ZombiebookScrollView.zombiebookDataList.Clear();
 		ZombiebookScrollView.selectedZombieNo = 0;
-		ZombiegameMainContents.zombiegameDataList.Clear();
 		ZombiegameMainContents.nowgamestatus = ZombiegameMainContents.STATUS.NONE;
 		ZombieCommon.SoundOffFlg = false;
 		Console.SetOut(output);
