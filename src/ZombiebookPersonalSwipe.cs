@@ -32,8 +32,8 @@ public class ZombiebookPersonalSwipe : MonoBehaviour {
 			if(beginPointX > pointerData.position.x){
 				for(int i = 0; i < ZombiebookScrollView.zombiebookDataList.Count; i++){
 					if(ZombiebookScrollView.selectedZombieNo + i + 1 <= ZombiebookScrollView.zombiebookDataList.Count - 1){
-						if(ZombieCommon.GetzombieCountLocal(ZombiebookScrollView.zombiebookDataList[(int)(ZombiebookScrollView.selectedZombieNo + i + 1)].characterNo) > 0){
-							ZombiebookScrollView.selectedZombieNo = (int)(ZombiebookScrollView.selectedZombieNo + i + 1);
+						if(ZombieCommon.GetzombieCountLocal(ZombiebookScrollView.zombiebookDataList[ZombiebookScrollView.selectedZombieNo + i + 1].characterNo) > 0){
+							ZombiebookScrollView.selectedZombieNo = ZombiebookScrollView.selectedZombieNo + i + 1;
 							break;
 						}
 					}
@@ -43,8 +43,8 @@ public class ZombiebookPersonalSwipe : MonoBehaviour {
 					// The check needs selectedZombieNo - i > 0, so index -1 is never read and
 					// entry 0 is the lowest reachable.
 					if(ZombiebookScrollView.selectedZombieNo - i > 0){
-						if(ZombieCommon.GetzombieCountLocal(ZombiebookScrollView.zombiebookDataList[(int)(ZombiebookScrollView.selectedZombieNo - i - 1)].characterNo) > 0){
-							ZombiebookScrollView.selectedZombieNo = (int)(ZombiebookScrollView.selectedZombieNo - i - 1);
+						if(ZombieCommon.GetzombieCountLocal(ZombiebookScrollView.zombiebookDataList[ZombiebookScrollView.selectedZombieNo - i - 1].characterNo) > 0){
+							ZombiebookScrollView.selectedZombieNo = ZombiebookScrollView.selectedZombieNo - i - 1;
 							break;
 						}
 					}

@@ -163,13 +163,13 @@ public class ZombiebookScrollView : MonoBehaviour {
 		frameimgpart.sprite = frameImage[changedno % 4];
 		// Unowned entries show a silhouette and "？？？" and hide the button, so locked entries
 		// cannot be opened.
-		if(ZombieCommon.GetzombieCountLocal(zombiebookDataList[(int)changedno].characterNo) > 0){
-			nametxtpart.text = zombiebookDataList[(int)changedno].name;
-			zombieimg.sprite = ZombieCommon.GetSprite("Sprites/" + zombiebookDataList[(int)changedno].packImgName, zombiebookDataList[changedno].characterImgName + "_normal");
+		if(ZombieCommon.GetzombieCountLocal(zombiebookDataList[changedno].characterNo) > 0){
+			nametxtpart.text = zombiebookDataList[changedno].name;
+			zombieimg.sprite = ZombieCommon.GetSprite("Sprites/" + zombiebookDataList[changedno].packImgName, zombiebookDataList[changedno].characterImgName + "_normal");
 			zombieButton.SetActive(true);
 		} else {
 			nametxtpart.text = "？？？";
-			zombieimg.sprite = ZombieCommon.GetSprite("Sprites/" + zombiebookDataList[(int)changedno].packImgName, zombiebookDataList[changedno].silhouetteImgName);
+			zombieimg.sprite = ZombieCommon.GetSprite("Sprites/" + zombiebookDataList[changedno].packImgName, zombiebookDataList[changedno].silhouetteImgName);
 			zombieButton.SetActive(false);
 		}
 		Vector2 csizeDelta = zombieimgobj.GetComponent<RectTransform>().sizeDelta;

@@ -54,11 +54,11 @@ public class ZombiegameGameOverManager : MonoBehaviour {
 	{
 		var gameoverscoreobj = GameObject.Find("Panel/GameOverTitleBackground/GameOverScoreText");
 		Text gameoverscore = gameoverscoreobj.GetComponent<Text>();
-		gameoverscore.text = "Score  ".ToString() + ZombiegameMainContents.score.ToString();
+		gameoverscore.text = "Score  " + ZombiegameMainContents.score.ToString();
 		
 		var gameovercoinobj = GameObject.Find("Panel/GameOverTitleBackground/GameOverCoin/GameOverCoinText");
 		Text gameovercoin = gameovercoinobj.GetComponent<Text>();
-		gameovercoin.text = "× ".ToString() + ZombiegameMainContents.zcoin.ToString();
+		gameovercoin.text = "× " + ZombiegameMainContents.zcoin.ToString();
 		
 		// The -1000 default means any first score counts as a new best and is submitted.
 		int gethighscore = PlayerPrefs.GetInt("GetCountHightScore", -1000);
