@@ -84,8 +84,7 @@ public class ZombiebookScrollView : MonoBehaviour {
 			//と関つ(タブも含む)区切りでLineから要素を取り出す
 			var lineDataArray = s.Split();
 			var readDataColumn = 0;
-			ZombiebookData wodRead;
-			wodRead = new ZombiebookData();
+			ZombiebookData readData = new ZombiebookData();
 			
 			foreach(var dataLine in lineDataArray){
 				//コメントの場合はループを抜ける
@@ -95,46 +94,46 @@ public class ZombiebookScrollView : MonoBehaviour {
 				
 				switch(readDataColumn){
 				case 0:			//ゾンビ図鑑ナンバー
-					wodRead.zombiebookNo = int.Parse(dataLine);
+					readData.zombiebookNo = int.Parse(dataLine);
 					break;
 				case 1:			//ゾンビナンバー
-					wodRead.characterNo = int.Parse(dataLine);					
+					readData.characterNo = int.Parse(dataLine);					
 					break;
 				case 2:
-					wodRead.packImgName = dataLine;
+					readData.packImgName = dataLine;
 					break;
 				case 3:
-					wodRead.characterImgName = dataLine;
+					readData.characterImgName = dataLine;
 					break;
 				case 4:
-					wodRead.silhouetteImgName = dataLine;
+					readData.silhouetteImgName = dataLine;
 					break;
 				case 5:
-					wodRead.imgsizeratio = float.Parse(dataLine, CultureInfo.InvariantCulture);
+					readData.imgsizeratio = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 6:
-					wodRead.specialcolor = dataLine;
+					readData.specialcolor = dataLine;
 					break;
 				case 7:
-					wodRead.name = dataLine;
+					readData.name = dataLine;
 					break;
 				case 8:
-					wodRead.type = dataLine;
+					readData.type = dataLine;
 					break;
 				case 9:
-					wodRead.specialtype = dataLine;
+					readData.specialtype = dataLine;
 					break;
 				case 10:
-					wodRead.subtitle = dataLine;
+					readData.subtitle = dataLine;
 					break;
 				case 11:
-					wodRead.memo = dataLine;
+					readData.memo = dataLine;
 					break;
 				}
 				readDataColumn++;
 			}
 			if(readDataColumn >= 12){
-				zombiebookDataList.Add(wodRead);
+				zombiebookDataList.Add(readData);
 			}
 		}
 	}

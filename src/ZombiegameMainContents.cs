@@ -178,8 +178,7 @@ public class ZombiegameMainContents : MonoBehaviour {
 			//と関つ(タブも含む)区切りでLineから要素を取り出す
 			var lineDataArray = s.Split();
 			var readDataColumn = 0;
-			ZombiegameData wodRead;
-			wodRead = new ZombiegameData();
+			ZombiegameData readData = new ZombiegameData();
 			
 			foreach(var dataLine in lineDataArray){
 				//コメントの場合はループを抜ける
@@ -189,46 +188,46 @@ public class ZombiegameMainContents : MonoBehaviour {
 				
 				switch(readDataColumn){
 				case 0:			//管理用ナンバー
-					wodRead.dataNo = int.Parse(dataLine);
+					readData.dataNo = int.Parse(dataLine);
 					break;
 				case 1:
-					wodRead.levelClass = int.Parse(dataLine);					
+					readData.levelClass = int.Parse(dataLine);					
 					break;
 				case 2:
-					wodRead.levelClassNo = int.Parse(dataLine);
+					readData.levelClassNo = int.Parse(dataLine);
 					break;
 				case 3:
-					wodRead.yUpPoint = float.Parse(dataLine, CultureInfo.InvariantCulture);
+					readData.yUpPoint = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 4:
-					wodRead.delayUp = float.Parse(dataLine, CultureInfo.InvariantCulture);
+					readData.delayUp = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 5:
-					wodRead.timeUp = float.Parse(dataLine, CultureInfo.InvariantCulture);
+					readData.timeUp = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 6:
-					wodRead.easeTypeUp = dataLine;
+					readData.easeTypeUp = dataLine;
 					break;
 				case 7:
-					wodRead.waitTime = float.Parse(dataLine, CultureInfo.InvariantCulture);
+					readData.waitTime = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 8:					
-					wodRead.yDownPoint = float.Parse(dataLine, CultureInfo.InvariantCulture);
+					readData.yDownPoint = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 9:					
-					wodRead.delayDown = float.Parse(dataLine, CultureInfo.InvariantCulture);
+					readData.delayDown = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 10:					
-					wodRead.timeDown = float.Parse(dataLine, CultureInfo.InvariantCulture);
+					readData.timeDown = float.Parse(dataLine, CultureInfo.InvariantCulture);
 					break;
 				case 11:					
-					wodRead.easeTypeDown = dataLine;
+					readData.easeTypeDown = dataLine;
 					break;
 				}
 				readDataColumn++;
 			}
 			if(readDataColumn >= 12){
-				zombiegameDataList.Add(wodRead);
+				zombiegameDataList.Add(readData);
 			}
 		}
 	}
