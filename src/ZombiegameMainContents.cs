@@ -140,9 +140,7 @@ public class ZombiegameMainContents : MonoBehaviour {
 			Application.CaptureScreenshot("gamescore.png");
 			timeupAudio.Play();
 			timeupAudio.pitch = 2.4f;
-			var ZombiegameReadyImageobj = GameObject.Find("ZombiegameReadyImage");
-			var ZombiegameReadyImage = ZombiegameReadyImageobj.GetComponent<Animator>();
-			ZombiegameReadyImage.SetTrigger("TimeUp");
+			readyanimator.SetTrigger("TimeUp");
 		}
 		if(nowgamestatus == STATUS.GAMEOVER)
 		{
