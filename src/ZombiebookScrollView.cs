@@ -9,7 +9,6 @@ using System.Globalization;
 /// </summary>
 public class ZombiebookScrollView : MonoBehaviour {
 
-	//============== Class Implementation ==============
 	public struct ZombiebookData
 	{
 		public int zombiebookNo;		//図鑑管理番号

@@ -10,7 +10,6 @@ using System.Globalization;
 /// </summary>
 public class ZombiegameMainContents : MonoBehaviour {
 
-	//============== Class Implementation ==============
 	public enum STATUS{
 		NONE = -1,
 		READYGO = 0,
