@@ -56,7 +56,7 @@ public class Scene
 
 		personal.zombieBM = book;
 		personal.zombieFIM = fortune;
-		var swipe = personal.gameObject.AddComponent<ZombiebookPersonalSwipe>();
+		personal.gameObject.AddComponent<ZombiebookPersonalSwipe>();
 		personal.gameObject.AddComponent<ZombiebookPersonalMainParts>();
 		foreach (var text in new[] { "NameBackground/NameText", "TypeBackground/TypeText", "SpecialBackground/SpecialText", "MemoText" }) {
 			Add<Text>("ZombiebookPersonal/PersonalBackground/" + text);
